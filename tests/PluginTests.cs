@@ -8,34 +8,18 @@ public class PluginTests
 {
     private const string Ajustes = "BepInEx/config/" + Plugin.ID + ".cfg";
     private readonly StringWriter salida = new StringWriter();
-    private readonly ShipItemChipLog chip;
-    private readonly Renderer propio, cuerda, lineaLog, lineaBoya, suelta;
 
-    // Cada prueba: un barco con su chip log, la cuerda y la boya, un segundo log sin
-    // ellas y una linea suelta; sin archivo de ajustes.
+    // Cada prueba: la escena del ejemplo, sin archivo de ajustes.
     public PluginTests()
     {
         Escena.Nueva();
         if (Directory.Exists("BepInEx")) Directory.Delete("BepInEx", true);
         Console.SetOut(salida);
-        Transform barco = new GameObject("Ship").transform;
-        chip = Hijo("Log", barco).AddComponent<ShipItemChipLog>();
-        lineaLog = chip.gameObject.AddComponent<LineRenderer>();
-        propio = Hijo("Reel", chip.transform).AddComponent<Renderer>();
-        chip.rope = new GameObject("Rope").AddComponent<ClothRope>();
-        cuerda = chip.rope.gameObject.AddComponent<Renderer>();
-        chip.bobberBody = Hijo("Bobber", barco).AddComponent<Rigidbody>();
-        lineaBoya = Hijo("Line", chip.bobberBody.transform).AddComponent<LineRenderer>();
-        Hijo("Log2", barco).AddComponent<ShipItemChipLog>();
-        suelta = new GameObject("Stray").AddComponent<LineRenderer>();
+        Programa.Barco();
     }
 
-    private static GameObject Hijo(string nombre, Transform padre)
-    {
-        GameObject g = new GameObject(nombre);
-        g.transform.parent = padre;
-        return g;
-    }
+    private static Renderer Pieza(string nombre) =>
+        Array.Find(UnityEngine.Object.FindObjectsOfType<Renderer>(), r => r.name == nombre);
 
     private static void Cargar() => new GameObject("BepInEx").AddComponent<Plugin>();
 
@@ -53,8 +37,8 @@ public class PluginTests
     {
         Cargar();
         Escena.Cuadro(0.1f);
-        Assert.False(lineaLog.enabled || cuerda.enabled || lineaBoya.enabled);
-        Assert.True(propio.enabled && suelta.enabled);
+        Assert.False(Pieza("Log").enabled || Pieza("Rope").enabled || Pieza("Line").enabled);
+        Assert.True(Pieza("Reel").enabled && Pieza("Stray").enabled);
     }
 
     [Fact]
@@ -62,10 +46,10 @@ public class PluginTests
     {
         Directory.CreateDirectory("BepInEx/config");
         File.WriteAllText(Ajustes, "[Rope]\nInvisible = false\n");
-        lineaLog.enabled = false;
+        Pieza("Log").enabled = false;
         Cargar();
         Escena.Cuadro(0.1f);
-        Assert.True(lineaLog.enabled);
+        Assert.True(Pieza("Log").enabled);
     }
 
     [Fact]
@@ -86,7 +70,7 @@ public class PluginTests
     {
         Cargar();
         Escena.Cuadro(0.1f);
-        LineRenderer nueva = Hijo("New", chip.transform).AddComponent<LineRenderer>();
+        LineRenderer nueva = Programa.Hijo("New", Pieza("Log").transform).AddComponent<LineRenderer>();
         Escena.Cuadro(0.25f);
         Assert.True(nueva.enabled);
         Escena.Cuadro(0.5f);
